@@ -334,8 +334,8 @@ public class DeliveryPointScript : MonoBehaviour
 	/// </summary>
 	private void moveDeliveryPoint (string name, Vector3 pos, Vector3 rot)
 	{
-		GameObject.Find (name).transform.localPosition = new Vector3 (pos.x, pos.y, pos.z);
-		GameObject.Find (name).transform.eulerAngles = new Vector3 (rot.x, rot.y, rot.z);
+		GameObject.Find (name).transform.localPosition = pos;
+		GameObject.Find (name).transform.eulerAngles = rot;
 	}
 
 	/// <summary>
@@ -343,7 +343,7 @@ public class DeliveryPointScript : MonoBehaviour
 	/// </summary>
 	private void rotate_Trailer_Vehicles (string name, Vector3 pos, Vector3 rot)
 	{
-		GameObject.Find (name).transform.localPosition = new Vector3 (pos.x, pos.y, pos.z);
-		GameObject.Find (name).transform.localEulerAngles = new Vector3 (rot.x, rot.y, rot.z);
+		GameObject.Find (name).transform.localPosition = pos;
+		GameObject.Find (name).transform.localEulerAngles = rot;
 	}
 }
