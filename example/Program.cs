@@ -49,9 +49,9 @@ public static class Program
 		DeliveryPointScript script = vehicle.AddComponent<DeliveryPointScript> ();
 		script.anims = new GameObject[4];
 		script.cams = new GameObject[3];
-		for (int i = 0; i < 4; i++) {
+		for (int i = 0; i < script.anims.Length; i++) {
 			(script.anims [i] = new GameObject ("Anim" + i)).SetActive (false);
-			if (i < 3)
+			if (i < script.cams.Length)
 				(script.cams [i] = new GameObject ("Cam" + i)).SetActive (false);
 		}
 		new GameObject ("Petrol_Particles").AddComponent<ParticleSystem> ();
